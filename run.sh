@@ -17,7 +17,9 @@ stop()
 trap stop EXIT
 mkdir -p $RUN
 rm -f $RUN/services.txt $SITE/App_Data/*.log
+# both builds come first: a change in the site's bin/ restarts the running application
 dotnet build $SITE/PaymentGateway.csproj
+[ "${1:-start}" != test ] || dotnet build tests/Tests.csproj
 
 if ! mysqladmin ping >/dev/null 2>&1; then service mariadb start; SERVICES="$SERVICES mariadb"; fi
 mysql -e "DROP DATABASE IF EXISTS pgdb; DROP DATABASE IF EXISTS omdb; CREATE DATABASE pgdb; CREATE DATABASE omdb;
@@ -35,7 +37,6 @@ until curl -sf -o /dev/null "http://127.0.0.1:8080/PaymentGateway/frmFundWithdra
 echo "serving http://127.0.0.1:8080/PaymentGateway/frmFundWithdrawalCancellation.aspx?UserId=C1&GroupId=G1"
 
 if [ "${1:-start}" = test ]; then
-    dotnet build tests/Tests.csproj
     mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net452/xunit.console.exe" tests/bin/Debug/net48/Tests.dll
 else
     wait
