@@ -77,6 +77,14 @@ public class PageTests
     }
 
     [Fact]
+    public void PrintButtonPrintsThePage()
+    {
+        Open("O1");
+        Assert.Contains("id=\"imgbtnPrint\" OnClick=\"javascript:return Toprint();\"", strHtml);
+        Assert.Matches(@"function Toprint\(\)\s*\{\s*window.print\(\);", strHtml);
+    }
+
+    [Fact]
     public void SearchAllShowsOwnRequestsOnlyWithPG02()
     {
         AddRequest(strPGDB, "A1-1", "A1", 1, "P", 0);
