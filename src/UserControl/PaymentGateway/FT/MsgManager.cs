@@ -5,11 +5,17 @@ namespace FT
 {
     public class MsgManager
     {
-        //Messages and culture specific names of the site, in App_Data/Messages.xml
+        private static XmlDocument objMessages;
+
+        //Messages and culture specific names of the site, in App_Data/Messages.xml, read once
         public static XmlDocument LoadMessages()
         {
-            XmlDocument objMessages = new XmlDocument();
-            objMessages.Load(HostingEnvironment.MapPath("~/App_Data/Messages.xml"));
+            if (objMessages == null)
+            {
+                XmlDocument objDocument = new XmlDocument();
+                objDocument.Load(HostingEnvironment.MapPath("~/App_Data/Messages.xml"));
+                objMessages = objDocument;
+            }
             return objMessages;
         }
 
