@@ -95,6 +95,10 @@ public class PageTests
         Assert.Contains("<td>A1-2</td>", strHtml);
         Assert.DoesNotContain("A2-1", strHtml);
         Assert.Contains("except between 00:00-00:00 hrs.", strHtml);
+        AddRequest(strPGDB, "A3-1", @"A\\1", 1, "P", 0);
+        SearchAll("A%5C1");
+        Assert.Contains("<td>A3-1</td>", strHtml);
+        Assert.DoesNotContain("A1-1", strHtml);
     }
 
     [Fact]
@@ -196,6 +200,15 @@ public class PageTests
         string strServices = File.ReadAllText("/tmp/pgsite/services.txt");
         Assert.Contains("/ebuzz/sms ClientId=X1&GroupId=G1&Message=Your+fund+withdrawal+request+X1-1+of+1500.00+from+NSE+Cash+is+Cancelled", strServices);
         Assert.Contains("/odin/fundintimation ProductName=NSE+Cash&ClientId=X1", strServices);
+        AddRequest(strPGDB, "X2-1", "X2", 1, "P", 0);
+        SearchAll("X2");
+        Query(strPGDB, "UPDATE tblFundWithdrawalRequest SET cStatus = 'A' WHERE sTxnRefNo = 'X2-1'");
+        CancelFirstRow();
+        Assert.DoesNotContain("TransactionRefNo=X2-1", File.ReadAllText("/tmp/pgsite/services.txt"));
+        AddRequest(strPGDB, "X3-1", @"X\\3", 1, "P", 0);
+        SearchAll("X%5C3");
+        CancelFirstRow();
+        Assert.Equal("C", Query(strPGDB, "SELECT cStatus FROM tblFundWithdrawalRequest WHERE sTxnRefNo = 'X3-1'"));
     }
 
     [Fact]
@@ -208,6 +221,7 @@ public class PageTests
         Assert.Equal("C", Query(strPGDB, "SELECT cStatus FROM tblFundWithdrawalRequest WHERE sTxnRefNo = 'S1-1'"));
         Assert.Equal("C", Query(strManagerDB, "SELECT cStatus FROM tblFundWithdrawalRequest WHERE sTxnRefNo = 'S1-1'"));
         Assert.Equal("0", Query(strPGDB, "SELECT COUNT(*) FROM tblFundAllocationRequest WHERE sTxnRefNo = 'S1-1'"));
+        Assert.Contains("TransactionRefNo=S1-1", File.ReadAllText("/tmp/pgsite/services.txt"));
     }
 
     [Fact]

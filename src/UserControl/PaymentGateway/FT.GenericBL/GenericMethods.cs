@@ -16,7 +16,7 @@ namespace FT.GenericBL
             int intError = 0;
             string strError = string.Empty;
             DataFetcher objDataFetcher = new DataFetcher(SessionManager.GetLoggedinUser.UserInfo.PGWDBConString);
-            DataSet dsProduct = objDataFetcher.ExecuteDataSet("Select sProductName From tblProductMaster Where nProductCode = '" + strProductCode.Replace("'", "''") + "'", ref intError, ref strError);
+            DataSet dsProduct = objDataFetcher.ExecuteDataSet("Select sProductName From tblProductMaster Where nProductCode = @p0", ref intError, ref strError, strProductCode);
             objDataFetcher.CloseConnection();
             if (dsProduct == null || dsProduct.Tables[0].Rows.Count == 0)
             {

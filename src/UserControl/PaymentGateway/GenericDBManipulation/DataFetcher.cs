@@ -14,22 +14,27 @@ namespace GenericDBManipulation
             objConnection = new MySqlConnection(strConnectionString);
         }
 
-        //"Exec name args" of the SQL Server procedures runs as "CALL name(args)" on MariaDB
-        private MySqlCommand GetCommand(string strQuery)
+        //"Exec name args" of the SQL Server procedures runs as "CALL name(args)" on MariaDB; @p0, @p1... are arrParams
+        private MySqlCommand GetCommand(string strQuery, object[] arrParams)
         {
             if (objConnection.State != ConnectionState.Open)
             {
                 objConnection.Open();
             }
-            return new MySqlCommand(Regex.Replace(strQuery, @"^\s*Exec\s+(\w+)\s*(.*)$", "CALL $1($2)", RegexOptions.IgnoreCase | RegexOptions.Singleline), objConnection);
+            MySqlCommand objCommand = new MySqlCommand(Regex.Replace(strQuery, @"^\s*Exec\s+(\w+)\s*(.*)$", "CALL $1($2)", RegexOptions.IgnoreCase | RegexOptions.Singleline), objConnection);
+            for (int i = 0; i < arrParams.Length; i++)
+            {
+                objCommand.Parameters.AddWithValue("@p" + i, arrParams[i]);
+            }
+            return objCommand;
         }
 
-        public DataSet ExecuteDataSet(string strQuery, ref int intError, ref string strError)
+        public DataSet ExecuteDataSet(string strQuery, ref int intError, ref string strError, params object[] arrParams)
         {
             DataSet dsResult = new DataSet();
             try
             {
-                new MySqlDataAdapter(GetCommand(strQuery)).Fill(dsResult);
+                new MySqlDataAdapter(GetCommand(strQuery, arrParams)).Fill(dsResult);
                 return dsResult;
             }
             catch (Exception ex)
@@ -40,11 +45,11 @@ namespace GenericDBManipulation
             }
         }
 
-        public int ExecuteQuery(string strQuery, ref int intError, ref string strError)
+        public int ExecuteQuery(string strQuery, ref int intError, ref string strError, params object[] arrParams)
         {
             try
             {
-                return GetCommand(strQuery).ExecuteNonQuery();
+                return GetCommand(strQuery, arrParams).ExecuteNonQuery();
             }
             catch (Exception ex)
             {

@@ -7,20 +7,15 @@ namespace PGRMS
 {
     public class clsPGFundAllocation
     {
-        private static string EscapeSql(string strValue)
-        {
-            return strValue.Replace("'", "''");
-        }
-
         //From and to dates are yyyymmdd numbers, 0 and 0 for all dates
         public DataTable GetFundWithdrawalRequests(string strConnectionString, string strClientId, string strGroupId, long lngFromDate, long lngToDate, string strStatus, int intFlag)
         {
             int intError = 0;
             string strError = string.Empty;
             DataFetcher objDataFetcher = new DataFetcher(strConnectionString);
-            string strQuery = "Exec stp_PGGetFundWithdrawalRequests '" + EscapeSql(strClientId) + "', '" + EscapeSql(strGroupId) + "', ";
-            strQuery += lngFromDate + ", " + lngToDate + ", '" + EscapeSql(strStatus) + "', " + intFlag;
-            DataSet dsRequests = objDataFetcher.ExecuteDataSet(strQuery, ref intError, ref strError);
+            string strQuery = "Exec stp_PGGetFundWithdrawalRequests @p0, @p1, ";
+            strQuery += lngFromDate + ", " + lngToDate + ", @p2, " + intFlag;
+            DataSet dsRequests = objDataFetcher.ExecuteDataSet(strQuery, ref intError, ref strError, strClientId, strGroupId, strStatus);
             objDataFetcher.CloseConnection();
             if (dsRequests == null)
             {
@@ -34,8 +29,8 @@ namespace PGRMS
             int intError = 0;
             string strError = string.Empty;
             DataFetcher objDataFetcher = new DataFetcher(strConnectionString);
-            string strQuery = "Exec stp_PGUpdateFundWithdrawalStatus '" + EscapeSql(strClientId) + "', '" + EscapeSql(strTxnRefNo) + "', '" + EscapeSql(strStatus) + "', " + intFlag;
-            int intUpdated = objDataFetcher.ExecuteQuery(strQuery, ref intError, ref strError);
+            string strQuery = "Exec stp_PGUpdateFundWithdrawalStatus @p0, @p1, @p2, " + intFlag;
+            int intUpdated = objDataFetcher.ExecuteQuery(strQuery, ref intError, ref strError, strClientId, strTxnRefNo, strStatus);
             objDataFetcher.CloseConnection();
             if (intError != 0)
             {

@@ -252,24 +252,26 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
             string strArgument = Convert.ToString(e.CommandArgument);
 
             string[] strTempArr = strArgument.Split('|');
+            bool isCancelled = false;
             if (strTempArr.Length > 1)
             {
                 if (strTempArr[1] != "7" && strTempArr[1] != "8")
                 {
                     if (SendToManager(strTempArr[0]))
                     {
-                        UpdateWithdrawalRequestStatus(strTempArr[0], "C", strTempArr[2], strTempArr[1]);
+                        isCancelled = UpdateWithdrawalRequestStatus(strTempArr[0], "C", strTempArr[2], strTempArr[1]);
                     }
                 }
                 else if (strTempArr[1] == "7" || strTempArr[1] == "8")
                 {
                     if (UpdateWithdrawalRequestStatus(strTempArr[0], "C", strTempArr[2], strTempArr[1]))
                     {
+                        isCancelled = true;
                         UpdateWithdrawalRequestStatusInManager(strTempArr[0], "C");
                     }
                 }
             }
-            if (PGConfigManager.PG_ODIN_FUNDINTIMATION_ALLOWED == "ON")
+            if (isCancelled && PGConfigManager.PG_ODIN_FUNDINTIMATION_ALLOWED == "ON")
             {
                 try
                 {
@@ -443,15 +445,15 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
             string ManagerVersionLocal = this.ManagerVersion;
             string strNDays = string.Empty;
             string strManagerIP = ManagerIP;
-            string sqlqry = "Exec stp_PGGetDetailsForAllocation '" + EscapeSql(ClientId) + "', '" + EscapeSql(strTransRefNo) + "'";
-            dsDetails = dataFetcher.ExecuteDataSet(sqlqry, ref intError, ref strError);
+            string sqlqry = "Exec stp_PGGetDetailsForAllocation @p0, @p1";
+            dsDetails = dataFetcher.ExecuteDataSet(sqlqry, ref intError, ref strError, ClientId, strTransRefNo);
             dataFetcher.CloseConnection();
 
             if (dsDetails.Tables.Count > 0 && dsDetails.Tables[0].Rows.Count > 0)
             {
                 string productId = Convert.ToString(dsDetails.Tables[0].Rows[0]["nFromProductCode"]);
-                string qrymappedperiodicity = "Exec stp_GetMappedPeriodicity '" + EscapeSql(productId) + "', '" + EscapeSql(ManagerVersion) + "'";
-                DataSet dsMappedPeriodicity = dataFetcher.ExecuteDataSet(qrymappedperiodicity, ref intError, ref strError);
+                string qrymappedperiodicity = "Exec stp_GetMappedPeriodicity @p0, @p1";
+                DataSet dsMappedPeriodicity = dataFetcher.ExecuteDataSet(qrymappedperiodicity, ref intError, ref strError, productId, ManagerVersion);
 
                 if (dsMappedPeriodicity != null)
                 {
@@ -475,12 +477,12 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                         objPGDeposit.Add(objPGDepositStruct);
 
                         string strQuery = "Exec stp_PGInsertFundPeriodicityMapping " + productId + ", " + objPGDepositStruct.Periodicity + ", ";
-                        strQuery += "'" + EscapeSql(objPGDepositStruct.DealerId) + "', '" + EscapeSql(objPGDepositStruct.GroupId) + "', " + objPGDepositStruct.CashCollateral + ", ";
-                        strQuery += "'" + EscapeSql(strTransRefNo) + "', 'Y', '" + EscapeSql(objPGDepositStruct.DealerId) + "', '" + EscapeSql(ManagerVersionLocal) + "'";
+                        strQuery += "@p0, @p1, " + objPGDepositStruct.CashCollateral + ", @p2, 'Y', @p0, @p3";
+                        object[] arrParams = { objPGDepositStruct.DealerId, objPGDepositStruct.GroupId, strTransRefNo, ManagerVersionLocal };
 
                         intError = 0;
                         strError = "";
-                        dataFetcher.ExecuteQuery(strQuery, ref intError, ref strError);
+                        dataFetcher.ExecuteQuery(strQuery, ref intError, ref strError, arrParams);
                         dataFetcher.CloseConnection();
 
                         if (intError != 0)
@@ -493,7 +495,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                             intError = 0;
                             strError = "";
                             dataFetcherOMS = new DataFetcher(ManagerConnectionString);
-                            dataFetcherOMS.ExecuteQuery(strQuery, ref intError, ref strError);
+                            dataFetcherOMS.ExecuteQuery(strQuery, ref intError, ref strError, arrParams);
                             dataFetcherOMS.CloseConnection();
 
                             if (intError != 0)
@@ -511,9 +513,10 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                         int inductionProdId = Convert.ToInt32(productId);
                         double amt = (Convert.ToDouble(dsDetails.Tables[0].Rows[0]["nAmount"].ToString())) * 100;
 
-                        strQuery = "Exec stp_PGInsertFundAllocationRequest " + inductionProdId + ", '" + EscapeSql(dealerId) + "', ";
-                        strQuery += amt + ", '" + EscapeSql(strTransRefNo) + "', 'PG', ";
-                        strQuery += "'" + EscapeSql(dealerId) + "', '" + EscapeSql(GroupId) + "', " + objPGDepositStruct.Periodicity + "";
+                        strQuery = "Exec stp_PGInsertFundAllocationRequest " + inductionProdId + ", @p0, ";
+                        strQuery += amt + ", @p1, 'PG', ";
+                        strQuery += "@p0, @p2, " + objPGDepositStruct.Periodicity + "";
+                        arrParams = new object[] { dealerId, strTransRefNo, GroupId };
 
 
                         if (ConfigManager.DISALLOW_WITHDRAWAL_FROM_ODIN == null || ConfigManager.DISALLOW_WITHDRAWAL_FROM_ODIN == "OFF")
@@ -527,7 +530,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
 
                         intError = 0;
                         strError = "";
-                        dataFetcher.ExecuteQuery(strQuery, ref intError, ref strError);
+                        dataFetcher.ExecuteQuery(strQuery, ref intError, ref strError, arrParams);
                         dataFetcher.CloseConnection();
 
                         if (intError != 0)
@@ -543,7 +546,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                                 intError = 0;
                                 strError = "";
                                 dataFetcherOMS = new DataFetcher(ManagerConnectionString);
-                                dataFetcherOMS.ExecuteQuery(strQuery, ref intError, ref strError);
+                                dataFetcherOMS.ExecuteQuery(strQuery, ref intError, ref strError, arrParams);
                                 dataFetcherOMS.CloseConnection();
 
                                 if (intError != 0)
