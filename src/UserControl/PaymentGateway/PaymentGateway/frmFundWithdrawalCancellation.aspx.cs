@@ -427,11 +427,6 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
         }
     }
 
-    private static string EscapeSql(string value)
-    {
-        return value == null ? null : value.Replace("'", "''");
-    }
-
     private bool SendToManager(string strTransRefNo)
     {
         int intError = 0;
