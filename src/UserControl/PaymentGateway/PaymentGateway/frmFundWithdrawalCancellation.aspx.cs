@@ -438,7 +438,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
             GenericDBManipulation.DataFetcher dataFetcher = new DataFetcher(PGConnectionString);
             GenericDBManipulation.DataFetcher dataFetcherOMS = null;
             string ManagerVersionLocal = this.ManagerVersion;
-            string strNDays = string.Empty;
+            string strAmount = string.Empty;
             string strManagerIP = ManagerIP;
             string sqlqry = "Exec stp_PGGetDetailsForAllocation @p0, @p1";
             dsDetails = dataFetcher.ExecuteDataSet(sqlqry, ref intError, ref strError, ClientId, strTransRefNo);
@@ -460,8 +460,8 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                         tagDepositStruct objPGDepositStruct = new tagDepositStruct();
                         objPGDepositStruct.DealerId = dsDetails.Tables[0].Rows[0]["sClientId"].ToString();
                         objPGDepositStruct.Periodicity = Convert.ToInt64(dsMappedPeriodicity.Tables[0].Rows[ledgerPeriod]["nPGPeriodicityId"].ToString());
-                        strNDays = dsDetails.Tables[0].Rows[0]["nAmount"].ToString().Trim();
-                        objPGDepositStruct.CashCollateral = (long)(Decimal.Parse(strNDays) * (-1));
+                        strAmount = dsDetails.Tables[0].Rows[0]["nAmount"].ToString().Trim();
+                        objPGDepositStruct.CashCollateral = (long)(Decimal.Parse(strAmount) * (-1));
                         objPGDepositStruct.GroupId = dsDetails.Tables[0].Rows[0]["sGroupId"].ToString().Trim();
 
                         objPGDepositStruct.ManagerId = strManagerIP;
@@ -505,10 +505,10 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                         }
 
                         string dealerId = dsDetails.Tables[0].Rows[0]["sClientId"].ToString();
-                        int inductionProdId = Convert.ToInt32(productId);
+                        int intProductId = Convert.ToInt32(productId);
                         double amt = (Convert.ToDouble(dsDetails.Tables[0].Rows[0]["nAmount"].ToString())) * 100;
 
-                        strQuery = "Exec stp_PGInsertFundAllocationRequest " + inductionProdId + ", @p0, ";
+                        strQuery = "Exec stp_PGInsertFundAllocationRequest " + intProductId + ", @p0, ";
                         strQuery += amt + ", @p1, 'PG', ";
                         strQuery += "@p0, @p2, " + objPGDepositStruct.Periodicity + "";
                         arrParams = new object[] { dealerId, strTransRefNo, GroupId };
@@ -575,13 +575,12 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
     private bool ValidateTime()
     {
         bool timevalid = false;
-        TimeSpan timeConvertedToHHmmss;
         //CutOffTime will be stored like 12:00-15:15 where 12:00 is cutofftime start and 15:15 is cutofftime end
         string[] cutoffTimeValidationInfo;
         DateTime dtStartTime,dtEndTime;
         TimeSpan currentTimeOfDay, startTimeOfDay, endTimeOfDay;
 
-        timeConvertedToHHmmss = new TimeSpan(System.DateTime.Now.Hour, System.DateTime.Now.Minute, 0);
+        currentTimeOfDay = new TimeSpan(System.DateTime.Now.Hour, System.DateTime.Now.Minute, 0);
 
         //Check CutoffTime
         if (!string.IsNullOrEmpty(CancelExpiryTime))
@@ -593,9 +592,9 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                 dtEndTime = Convert.ToDateTime(cutoffTimeValidationInfo[1]);
                 startTimeOfDay = new TimeSpan(dtStartTime.Hour, dtStartTime.Minute, 0);
                 endTimeOfDay = new TimeSpan(dtEndTime.Hour, dtEndTime.Minute, 0);
-                if (TimeSpan.Compare(timeConvertedToHHmmss, startTimeOfDay) == 1)
+                if (TimeSpan.Compare(currentTimeOfDay, startTimeOfDay) == 1)
                 {
-                    if (TimeSpan.Compare(timeConvertedToHHmmss, endTimeOfDay) == -1)
+                    if (TimeSpan.Compare(currentTimeOfDay, endTimeOfDay) == -1)
                     {
                         timevalid = true;
                     }
