@@ -275,8 +275,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
             {
                 try
                 {
-                    string strApprovedOn = string.Empty;
-                    strApprovedOn = System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    string strApprovedOn = System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     Dictionary<string, string> objFundIntimation = new Dictionary<string, string>();
                     objFundIntimation.Add("ProductName", strTempArr[7]);
                     objFundIntimation.Add("ClientId", strTempArr[5]);
@@ -397,7 +396,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                     smsBody = "Cancelled";
                 }
                 string strApprovedOn = System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
-                string productName = GenericMethods.GetProductName(Convert.ToString(strProductCode), "");
+                string productName = GenericMethods.GetProductName(strProductCode, "");
                 Message.SendFundWithdraw(ClientId, GroupId, productName, strAmt, strApprovedOn, smsBody, strTxnRefNo);
 
 
@@ -437,9 +436,7 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
         {
             GenericDBManipulation.DataFetcher dataFetcher = new DataFetcher(PGConnectionString);
             GenericDBManipulation.DataFetcher dataFetcherOMS = null;
-            string ManagerVersionLocal = this.ManagerVersion;
             string strAmount = string.Empty;
-            string strManagerIP = ManagerIP;
             string sqlqry = "Exec stp_PGGetDetailsForAllocation @p0, @p1";
             dsDetails = dataFetcher.ExecuteDataSet(sqlqry, ref intError, ref strError, ClientId, strTransRefNo);
             dataFetcher.CloseConnection();
@@ -464,16 +461,16 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
                         objPGDepositStruct.CashCollateral = (long)(Decimal.Parse(strAmount) * (-1));
                         objPGDepositStruct.GroupId = dsDetails.Tables[0].Rows[0]["sGroupId"].ToString().Trim();
 
-                        objPGDepositStruct.ManagerId = strManagerIP;
+                        objPGDepositStruct.ManagerId = ManagerIP;
                         objPGDepositStruct.TransactionId = strTransRefNo;
                         objPGDepositStruct.RequestStatusFlag = "C";
-                        objPGDepositStruct.ManagerVersion = ManagerVersionLocal;
+                        objPGDepositStruct.ManagerVersion = ManagerVersion;
 
                         objPGDeposit.Add(objPGDepositStruct);
 
                         string strQuery = "Exec stp_PGInsertFundPeriodicityMapping " + productId + ", " + objPGDepositStruct.Periodicity + ", ";
                         strQuery += "@p0, @p1, " + objPGDepositStruct.CashCollateral + ", @p2, 'Y', @p0, @p3";
-                        object[] arrParams = { objPGDepositStruct.DealerId, objPGDepositStruct.GroupId, strTransRefNo, ManagerVersionLocal };
+                        object[] arrParams = { objPGDepositStruct.DealerId, objPGDepositStruct.GroupId, strTransRefNo, ManagerVersion };
 
                         intError = 0;
                         strError = "";
@@ -506,11 +503,11 @@ public partial class PaymentGateway_frmFundWithdrawalCancellation : BasePage, IR
 
                         string dealerId = dsDetails.Tables[0].Rows[0]["sClientId"].ToString();
                         int intProductId = Convert.ToInt32(productId);
-                        double amt = (Convert.ToDouble(dsDetails.Tables[0].Rows[0]["nAmount"].ToString())) * 100;
+                        double amt = Convert.ToDouble(dsDetails.Tables[0].Rows[0]["nAmount"].ToString()) * 100;
 
                         strQuery = "Exec stp_PGInsertFundAllocationRequest " + intProductId + ", @p0, ";
                         strQuery += amt + ", @p1, 'PG', ";
-                        strQuery += "@p0, @p2, " + objPGDepositStruct.Periodicity + "";
+                        strQuery += "@p0, @p2, " + objPGDepositStruct.Periodicity;
                         arrParams = new object[] { dealerId, strTransRefNo, GroupId };
 
 
