@@ -10,7 +10,7 @@ using FT.PG.OMSDepositStruct;
 using GenericDBManipulation;
 using Xunit;
 
-//The page's jobs through the running site (bash run.sh test starts it), as a browser uses it
+//The page through the running site (bash run.sh test starts it), as a browser uses it
 public class PageTests
 {
     const string strUrl = "http://127.0.0.1:8080/PaymentGateway/frmFundWithdrawalCancellation.aspx";
